@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.IO;
+using System.Collections.Generic;
 
 /// <summary>
 /// Field names must match the JSON keys for JsonUtility to fill them.
@@ -11,6 +12,10 @@ public class LevelModel {
 	public bool Disabled;
 	public int Points;
 	public int Waves;
+}
+[System.Serializable]
+public class LevelsModel {
+	public List<LevelModel> Levels;
 }
 /// <summary>
 /// One per level button; reads progress, shares it through GameController.Levels and unlocks the

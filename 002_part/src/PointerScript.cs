@@ -1,6 +1,7 @@
 using UnityEngine;
 
 public partial class PointerScript : MonoBehaviour {
+	int exits;
 
 	public void Start () {
 	
