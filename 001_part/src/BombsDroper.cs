@@ -22,7 +22,7 @@ public class BombsDroper : MonoBehaviour {
 	public  List<List<List <int>>> Wave_lvl6;
 	public  List<List<List <int>>> Waves;
 
-	public  List<List <int>> Data;
+	public  List<List <int>> Data = new List<List <int>>();
 	public List<int> DropPositions;
 
 	void Start () {
