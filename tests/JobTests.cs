@@ -67,7 +67,7 @@ public class JobTests : Play {
 		Enter(1);
 		Run("wait 2.2");
 		var bomb = Tagged("Bomb").Single();
-		Run(string.Format(System.Globalization.CultureInfo.InvariantCulture, "click {0} {1}", bomb.transform.position.x, bomb.transform.position.y));
+		Run(Click(bomb.transform.position));
 		Assert.Single(Tagged("Pointer"));
 		Assert.True(bomb == null);
 		Assert.Equal(1, GameController.Points);
@@ -142,7 +142,7 @@ public class JobTests : Play {
 		bomb.GetComponent<Rigidbody>().velocity = new Vector3(5, 0, 0);
 		Assert.Contains("PauseMenu [Pause]", Run("wait 0.02", "press Controller PauseGame"));
 		var stopped = bomb.transform.position;
-		Run("wait 2", string.Format(System.Globalization.CultureInfo.InvariantCulture, "click {0} {1}", stopped.x, stopped.y));
+		Run("wait 2", Click(stopped));
 		Assert.Equal(stopped, bomb.transform.position);
 		Assert.Empty(Tagged("Pointer"));
 		Assert.Single(Tagged("Bomb"));

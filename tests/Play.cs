@@ -42,13 +42,17 @@ public abstract class Play {
 		return o;
 	}
 
+	protected static string Click(Vector3 at) {
+		return string.Format(CultureInfo.InvariantCulture, "click {0} {1}", at.x, at.y);
+	}
+
 	/// <summary>Shoots every bomb below y 20 until a panel shows.</summary>
 	protected static string ShootAll() {
 		for (int i = 0; i < 600; i++) {
 			string shown = Run("wait 0.1");
 			if (shown.Contains("Panel")) return shown;
 			foreach (var b in Tagged("Bomb").Where(b => b.transform.position.y < 20).ToList())
-				Run(string.Format(CultureInfo.InvariantCulture, "click {0} {1}", b.transform.position.x, b.transform.position.y));
+				Run(Click(b.transform.position));
 		}
 		return null;
 	}
