@@ -174,9 +174,8 @@ public class BombsDroper : MonoBehaviour {
 
 
 		int Minchance=5;
-		List<int> Line=new List<int>();
 		// With CurrentLine 1 this is the last row. With 6 rows, CurrentLine 6 reads row 0.
-		Line=Data[Data.Count-CurrentLine];
+		List<int> Line=Data[Data.Count-CurrentLine];
 		for (int i=0; i<Line.Count;i++) {
 			if(Line[i]==1){
 				this.SendBomb(Bomb,DropPositions[i], 0);
@@ -234,10 +233,9 @@ public class BombsDroper : MonoBehaviour {
 				// waits for the remaining bombs.
 				if(this.WavesCount<=GameController.CurrentLevel.Waves){
 						if (this.timer2>=this.TimeToWave){
-							int lvl=GameController.Level;
 							// Each level mixes earlier wave sets and sets its own speed cap. A
 							// level outside 1 to 9 keeps the previous Waves list.
-							switch(lvl){
+							switch(GameController.Level){
 								case 1:
 									this.ResetWave();
 									this.AddWave(this.Wave_lvl1);

@@ -85,7 +85,7 @@ public class GameController : MonoBehaviour {
 	{
 		// Range with an int upper bound excludes the count, so any index is valid; an empty list
 		// throws.
-		var building = Instantiate (buildings[UnityEngine.Random.Range(0,buildings.Count)]) as GameObject;
+		var building = Instantiate (buildings[UnityEngine.Random.Range(0,buildings.Count)]);
 		building.transform.position = obj.transform.position;
 		Destroy (obj);
 	}

@@ -29,7 +29,7 @@ public class MouseControler : MonoBehaviour
 				// Markers are placed only where the ray within 1000 units hits an object tagged
 				// Plane.
 				if (Physics.Raycast (ray, out hit, 1000) && hit.transform.tag == "Plane") {
-					var target = Instantiate(Pointer) as GameObject;
+					var target = Instantiate(Pointer);
 					target.transform.position = hit.point;
 				}
 			}
@@ -40,7 +40,7 @@ public class MouseControler : MonoBehaviour
 			RaycastHit hit;
 			Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 			if (Physics.Raycast (ray, out hit, 1000) && hit.transform.tag == "Plane") {
-				var target = Instantiate(Pointer) as GameObject;
+				var target = Instantiate(Pointer);
 				target.transform.position = hit.point;
 			}
 		}
