@@ -1,7 +1,7 @@
 using UnityEngine;
 
-public partial class PointerScript : MonoBehaviour {
-	int exits;
+public class PointerScript : MonoBehaviour {
+	int frames;
 
 	public void Start () {
 	
@@ -9,7 +9,7 @@ public partial class PointerScript : MonoBehaviour {
 	
 	public void Update () {
         // Counts frames; on the second Update the object destroys itself.
-        exits = exits + 1;
-        if (exits >= 2) Destroy(this.gameObject);
+        frames = frames + 1;
+        if (frames >= 2) Destroy(this.gameObject);
 	}
 }
