@@ -17,10 +17,10 @@ public class ButtonContinue : MonoBehaviour {
 
 	public void NextLevel(){
 		int nextLevelNumber=GameController.Level+1;
-		foreach (LevelModel y in GameController.Levels.Levels){
+		foreach (LevelModel level in GameController.Levels.Levels){
 			// The scene loads only if a level numbered one higher exists and is not disabled.
 			// Otherwise nothing happens.
-			if (y.Number== nextLevelNumber & !y.Disabled){
+			if (level.Number== nextLevelNumber & !level.Disabled){
 				GameController.Level=GameController.Level+1;
 				Application.LoadLevel("Game");
 			}
